@@ -1,4 +1,4 @@
-// The example host does Unity's part: it builds the scene, runs frames and passes on the player's input.
+// The example host: it builds the scene, runs frames and passes on the player's input.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -37,7 +37,6 @@ public static class Program {
 		LeftSpawner left = Add<LeftSpawner> ();
 		RightSpawner right = Add<RightSpawner> ();
 		(left.fishPrefab, left.notFishPrefab) = (right.fishPrefab, right.notFishPrefab) = (Item ("Fish"), Item ("NotFish"));
-		// Across the river below the screen
 		Add<RiverEndCollider> (0, -6).gameObject.AddComponent<BoxCollider2D> ().size = new Vector2 (10, 1);
 		Add<Purchaser> ();
 		AdmobManager ads = Add<AdmobManager> ();
@@ -57,7 +56,6 @@ public static class Program {
 		return o.AddComponent<T> ();
 	}
 
-	// A falling prefab, kept inactive
 	static GameObject Item (string tag) {
 		GameObject item = new (tag) { tag = tag, active = false };
 		item.AddComponent<BoxCollider2D> ().size = new Vector2 (0.5f, 0.5f);
@@ -65,7 +63,6 @@ public static class Program {
 		return item;
 	}
 
-	// wait S, tap left, tap right, back, or a button: Type.Method
 	public static string Do (string command) {
 		string[] words = command.Split ('.');
 		MonoBehaviour target = Engine.Live<MonoBehaviour> ().Find (b => b.GetType ().Name == words[0]);
@@ -76,7 +73,7 @@ public static class Program {
 			Input.mouseDown = command != "back";
 			Input.keyUp = command == "back" ? KeyCode.Escape : null;
 			Engine.Step ();
-		} else if (target?.GetType ().GetMethod (words[^1], Type.EmptyTypes) is var method && method != null) {
+		} else if (target?.GetType ().GetMethod (words[^1]) is { } method) {
 			method.Invoke (target, null);
 		} else {
 			return "commands: wait S, tap left, tap right, back, Type.Method";
@@ -84,7 +81,6 @@ public static class Program {
 		return Show ();
 	}
 
-	// What the screen shows
 	public static string Show () {
 		GameStateManager manager = Engine.Live<GameStateManager> ()[0];
 		var shown = Engine.Live<Animator> ().Select (a => a.gameObject == manager.gameOverPanel ? $"Game Over (score {manager.scoreText.text}, best {manager.highScoreText.text})" : a.gameObject.name);

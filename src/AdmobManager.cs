@@ -8,6 +8,7 @@ public class AdmobManager : MonoBehaviour {
 	public RewardBasedVideoAd rewardBasedVideo;
 	private BannerView bannerView;
 	private InterstitialAd interstitial;
+	private AdRequest request = new AdRequest.Builder ().Build ();
 
 	void Awake () {
 		instance = this;
@@ -21,7 +22,7 @@ public class AdmobManager : MonoBehaviour {
 		RequestInterstitial ();
 		if (Purchaser.adsRemoved != "Yes") {
 			bannerView = new BannerView (bannerId, AdSize.Banner, AdPosition.Bottom);
-			bannerView.LoadAd (new AdRequest.Builder ().Build ());
+			bannerView.LoadAd (request);
 		}
 	}
 
@@ -32,11 +33,11 @@ public class AdmobManager : MonoBehaviour {
 
 	void RequestInterstitial () {
 		interstitial = new InterstitialAd (interstitialId);
-		interstitial.LoadAd (new AdRequest.Builder ().Build ());
+		interstitial.LoadAd (request);
 	}
 
 	void RequestRewardBasedVideo () {
-		rewardBasedVideo.LoadAd (new AdRequest.Builder ().Build (), rewardBasedVideoId);
+		rewardBasedVideo.LoadAd (request, rewardBasedVideoId);
 	}
 
 	public void ShowInterstitial () {

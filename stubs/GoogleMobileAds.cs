@@ -1,11 +1,11 @@
-// A plain stand-in for the Google Mobile Ads plugin: the members AdmobManager calls. An ad is ready 1 s after its request.
+// A plain stand-in for the Google Mobile Ads plugin: an ad is ready 1 s after its request.
 using System;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api;
 
 public enum AdPosition { Bottom }
-public class AdSize { public static readonly AdSize Banner = new (); }
+public class AdSize { public static AdSize Banner = new (); }
 public class AdRequest { public class Builder { public AdRequest Build () => new (); } }
 public class Reward : EventArgs { }
 

@@ -1,4 +1,4 @@
-// The engine stand-in's UI, scene and rendering namespaces
+// The engine stand-in, continued
 namespace UnityEngine.UI {
 	public class Text : Behaviour { public string text = ""; }
 }
