@@ -19,9 +19,9 @@ public class RightFisher : MonoBehaviour {
 
 		// Rescale fisher to scale with camera
 		Vector2 fisherSize = spriteRenderer.sprite.bounds.size;
-		Vector2 golferScale = transform.localScale;
-		golferScale *= cameraWidth / 8;
-		transform.localScale = golferScale;
+		Vector2 fisherScale = transform.localScale;
+		fisherScale *= cameraWidth / 8;
+		transform.localScale = fisherScale;
 	}
 	
 	// Update is called once per frame
