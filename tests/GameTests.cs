@@ -46,7 +46,7 @@ public class GameTests {
 	[InlineData ("play, approve, lose, Purchaser.BuyNonConsumable, ResetScene, play, lose, OnReset, lose", "Ads Button\n|hidden\nscreen: Game Over (score 0, best 0), Continue Button\n|!banner shown|!InterstitialAd shown|Continue Button\n")]
 	[InlineData ("Purchaser.RestorePurchases, apple, Purchaser.RestorePurchases", "Android|started ...\nStore: restoring 0 purchases\nRestorePurchases continuing: True")]
 	[InlineData ("state", "fishers Vector3 { x = -1.8389423, y = -2.7777777, z = 0 } Vector3 { x = 0.703125")]
-	public void Job (string commands, string parts) {
+	public void Plays (string commands, string parts) {
 		PlayerPrefs.DeleteAll ();
 		UnityEngine.Random.InitState (1);
 		(GameStateManager.inMenu, GameStateManager.gameOver, Scoring.scoreValue, Application.platform) = (true, false, 0, RuntimePlatform.Android);
